@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+
+/// <summary>
+///  UI变大又变小
+/// 继承UIScale类
+/// </summary>
+public class UIScaleNoLoop : UIScale
+{
+    private bool bl_StartScale;                                                 // 开始标记
+    private bool bl_ToBigChange;                                                // 是否变大
+    private bool bl_ToSmallChange;                                              // 是否变小
+    [SerializeField] protected int it_LoopTime = 2;                             // 次数
+    
+   
+
+    /// <summary>
+    /// Does nothing until StartScale is called; base.Update runs only while active.
+    /// </summary>
+    protected override void Update()
+    {
+        if (bl_StartScale == true)
+        {
+            LoopTimeControl();                                                  // 变大变小次数
+            base.Update();
+        }
+    }
+
+
+    // 次数
+    protected void LoopTimeControl()
+    {
+        if(it_LoopTime > 0)
+        {
+            if (bl_ToBig) bl_ToBigChange = true;
+            else
+            {
+                bl_ToBigChange = false;
+                bl_ToSmallChange = true;
+            }
+
+            if (bl_ToBigChange == true && bl_ToSmallChange == true)
+            {
+                it_LoopTime--;
+                bl_ToBigChange = false;
+                bl_ToSmallChange = false;
+            }
+        }
+        else
+        {
+            RestSize();
+            bl_StartScale = false;
+        }
+
+    }
+
+   
+
+
+    // 开始变化
+    public void StartScale()
+    {
+        bl_StartScale = true;
+    }
+
+    // 开始变化，传入变化次数
+    public void StartScale(int LoopTime)
+    {
+        it_LoopTime = LoopTime;
+        bl_StartScale = true;
+    }
+
+
+}
