@@ -47,6 +47,9 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
 
+        internal static void LogError(string where, Exception e) =>
+            Log("error: " + where + ": " + e.GetType().Name + " " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
+
         // Scenes in build order.
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
         internal static string SceneAt(int index) => index >= 0 && index < scenes.Count ? scenes[index].name : null;

@@ -267,10 +267,15 @@ namespace UnityEngine
             if (m == null) return false;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? null : new[] { hasArg ? ConvertArg(arg, ps[0].ParameterType) : null };
-            object result;
-            try { result = m.Invoke(this, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-            if (result is IEnumerator routine) StartCoroutine(routine);
+            // As in Unity, an exception in a script is logged and the frame goes on.
+            try
+            {
+                if (m.Invoke(this, args) is IEnumerator routine) StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e)
+            {
+                Host.LogError(GetType().Name + "." + name, e.InnerException);
+            }
             return true;
         }
 
@@ -312,7 +317,8 @@ namespace UnityEngine
 
         internal void Advance()
         {
-            done = !routine.MoveNext();
+            try { done = !routine.MoveNext(); }
+            catch (Exception e) { done = true; Host.LogError(owner.GetType().Name + " coroutine", e); }
             waiting = done ? null : routine.Current;
             yieldedFrame = Host.frameCount;
             if (waiting is WaitForSeconds w) resumeAt = Time.time + w.seconds;
