@@ -70,7 +70,7 @@ public static class Program
                 shows += " animator(" + string.Join(", ", animator.Parameters.Select(p => p.Key + "=" + p.Value)) + ")";
             text.Append("  " + go.name + shows + "\n");
         }
-        foreach (string label in GUI.Labels) text.Append("  label " + label + "\n");
+        foreach (var label in GUI.Labels) text.Append("  label " + label.text + " " + label.color + "\n");
         return text.ToString();
     }
 }

@@ -157,6 +157,7 @@ namespace UnityEngine
             RunCoroutines(false);
             Send("LateUpdate");
             GUI.labels.Clear();
+            GUI.color = Color.white;
             Send("OnGUI");
             RunCoroutines(true);
             foreach (var d in pendingDestroys.ToList())
@@ -202,6 +203,7 @@ namespace UnityEngine
             Resources.cache.Clear();
             Input.Clear();
             GUI.labels.Clear();
+            GUI.skin = new GUISkin();
             LogLines.Clear();
             SceneName = null;
             Quitted = false;
