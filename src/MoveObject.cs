@@ -50,8 +50,6 @@ public class MoveObject : MonoBehaviour
             ToMove.z = 0f;
         }
 
-        // Translate uses local space by default, so with a rotated object the world-space delta
-        // goes along rotated axes.
-        transform.Translate(ToMove);
+        transform.Translate(ToMove, Space.World);
     }
 }
