@@ -1,4 +1,7 @@
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +14,18 @@ public abstract class World
     {
         Host.Reset();
         Scenes.AddAll();
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ClosedPort);
+    }
+
+    // A loopback port nothing listens on: the app server's fetches fail at once unless a test points them elsewhere.
+    protected static readonly int ClosedPort = FreePort();
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        listener.Stop();
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     protected static void Load(string scene) => Host.LoadScene(scene);
