@@ -27,7 +27,7 @@ public static class AppHost
         new Thread(() =>
         {
             try { while (true) { TcpClient client = listener.AcceptTcpClient(); new Thread(() => { using (client) Serve(client.GetStream()); }).Start(); } }
-            catch (Exception) { } // stopped
+            catch (SocketException) { } // stopped
         }) { IsBackground = true }.Start();
         return ((IPEndPoint)listener.LocalEndpoint).Port;
     }

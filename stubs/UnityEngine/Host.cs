@@ -38,7 +38,6 @@ namespace UnityEngine
                 }
                 return persistentDataPath;
             }
-            set { persistentDataPath = value; Directory.CreateDirectory(value); }
         }
 
         public static void Log(string line)
