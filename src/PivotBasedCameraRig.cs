@@ -10,7 +10,7 @@ public abstract class PivotBasedCameraRig : MonoBehaviour
     protected Transform CameraTransform;                  // The transform the rig follows.
     protected Rigidbody TargetRigidbody;                  // Its Rigidbody, for follow-velocity mode.
 
-    protected virtual void Start()
+    void Start()
     {
         // Falls back to the object tagged "Player"; with none the target stays null.
         if (CameraTransform == null)

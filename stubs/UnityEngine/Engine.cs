@@ -292,12 +292,13 @@ namespace UnityEngine
     // Plays no clips: it keeps the parameters; an animation event is the host's part.
     public class Animator : Behaviour
     {
-        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public IReadOnlyDictionary<string, object> Parameters => parameters;
+        internal override void ResetEngineState() { base.ResetEngineState(); parameters = new Dictionary<string, object>(parameters); }
     }
 
     public class Material { public Color color = Color.white; }
