@@ -53,6 +53,15 @@ public static class Scenes
     // A UI root at the screen's bottom left, so its children are placed in screen pixels.
     public static Transform Canvas() => new GameObject("Canvas", typeof(RectTransform)).transform;
 
+    // A UI rectangle without an Image: a target to move to, or a group.
+    public static RectTransform Rect(string name, float x, float y, Transform parent)
+    {
+        var rect = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+        rect.SetParent(parent, false);
+        rect.anchoredPosition = new Vector2(x, y);
+        return rect;
+    }
+
     public static AudioClip Clip(float seconds = 0.2f) => AudioClip.Create("clip", (int)(44100 * seconds), 1, 44100, false);
 
     // An AudioSource for a button's sound, played only when the script asks.
@@ -93,13 +102,11 @@ public static class Scenes
         start.AddComponent<Button>().onClick.AddListener(loading.ButtonClick);
 
         // The title drops in, bounces, then its text pulses.
-        GameObject titleTarget = new GameObject("TitleTarget", typeof(RectTransform));
-        titleTarget.transform.SetParent(canvas, false);
-        titleTarget.GetComponent<RectTransform>().anchoredPosition = new Vector2(512, 600);
+        RectTransform titleTarget = Rect("TitleTarget", 512, 600, canvas);
         GameObject title = UI("Title", 512, 900, 400, 150, canvas);
         GameObject titleText = UI("TitleText", 0, 0, 300, 100, title.transform);
         titleText.AddComponent<UIScale>().enabled = false;
-        Add<UIMoveTransformPhysicAddScale>(title, ("UITo", titleTarget.GetComponent<RectTransform>()), ("ft_MoveSpeed", 10f));
+        Add<UIMoveTransformPhysicAddScale>(title, ("UITo", titleTarget), ("ft_MoveSpeed", 10f));
 
         Add<UIRotate>(UI("Sun", 900, 650, 120, 120, canvas), ("bl_RotateZ", true), ("bl_LimitZ", true));
 
@@ -132,12 +139,10 @@ public static class Scenes
 
         // The banners: the app server's images in turn, and the newest one flying in once loaded.
         Add<UILoadWWW>(UI("Banner", 100, 80, 128, 128, canvas), ("ToParentControlScript", control), ("bl_OnlyLoadNew", false));
-        GameObject bannerTarget = new GameObject("BannerTarget", typeof(RectTransform));
-        bannerTarget.transform.SetParent(canvas, false);
-        bannerTarget.GetComponent<RectTransform>().anchoredPosition = new Vector2(924, 80);
+        RectTransform bannerTarget = Rect("BannerTarget", 924, 80, canvas);
         GameObject bannerNew = UI("BannerNew", 1200, 80, 128, 128, canvas);
         Add<UILoadWWWToTarget>(bannerNew, ("ToParentControlScript", control),
-            ("UIMoveToTarget", Add<UIMove>(bannerNew, ("UITo", bannerTarget.GetComponent<RectTransform>()))));
+            ("UIMoveToTarget", Add<UIMove>(bannerNew, ("UITo", bannerTarget))));
     }
 
     static void Load2SelectPicOrCar()
@@ -209,9 +214,8 @@ public static class Scenes
         select.ScoreView2 = views[1];
         select.ScoreView3 = views[2];
 
-        var viewButtons = new GameObject("ViewButtons", typeof(RectTransform));
-        viewButtons.transform.SetParent(canvas, false);
-        select.ButtonRectTransform = viewButtons.GetComponent<RectTransform>();
+        RectTransform viewButtons = Rect("ViewButtons", 0, 0, canvas);
+        select.ButtonRectTransform = viewButtons;
         Button("SelectScoreView1", 312, 500, select.SelectScoreView1, viewButtons.transform);
         Button("SelectScoreView2", 512, 500, select.SelectScoreView2, viewButtons.transform);
         Button("SelectScoreView3", 712, 500, select.SelectScoreView3, viewButtons.transform);
@@ -225,7 +229,7 @@ public static class Scenes
         logo.SetActive(false);
         GameObject photo = UI("ButtonPhoto", 944, 700, 100, 60, canvas);
         Sound(photo);
-        SelectPicDoPhoto doPhoto = Add<SelectPicDoPhoto>(photo, ("ViewButtons", new[] { viewButtons, back }), ("HideButtons", new[] { logo }));
+        SelectPicDoPhoto doPhoto = Add<SelectPicDoPhoto>(photo, ("ViewButtons", new[] { viewButtons.gameObject, back }), ("HideButtons", new[] { logo }));
         photo.AddComponent<Button>().onClick.AddListener(doPhoto.DoPhoto);
     }
 
@@ -280,9 +284,7 @@ public static class Scenes
         GameObject bg = UI("UIGetToolsBG", 512, -200, 300, 300, canvas), tools = UI("UIGetTools", 512, -200, 240, 240, canvas);
         bg.AddComponent<UIMove>();
         tools.AddComponent<UIMove>();
-        var middle = new GameObject("UIGetToolsTarget", typeof(RectTransform)).GetComponent<RectTransform>();
-        middle.SetParent(canvas, false);
-        middle.anchoredPosition = new Vector2(512, 384);
+        RectTransform middle = Rect("UIGetToolsTarget", 512, 384, canvas);
         middle.sizeDelta = new Vector2(300, 300);
         GameObject[] slots = new GameObject[3], cards = new GameObject[3];
         for (int i = 0; i < 3; i++)

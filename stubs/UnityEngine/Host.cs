@@ -98,27 +98,23 @@ namespace UnityEngine
         // Sets a serialized field (or property) of any access, as the inspector does.
         public static void Set(object target, string member, object value)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                FieldInfo f = t.GetField(member, all);
-                if (f != null) { f.SetValue(target, value); return; }
-                PropertyInfo p = t.GetProperty(member, all);
-                if (p != null) { p.SetValue(target, value); return; }
-            }
-            throw new MissingMemberException(target.GetType().Name, member);
+            MemberInfo m = Member(target, member);
+            if (m is FieldInfo f) f.SetValue(target, value);
+            else ((PropertyInfo)m).SetValue(target, value);
         }
 
         public static T Get<T>(object target, string member)
         {
+            MemberInfo m = Member(target, member);
+            return (T)(m is FieldInfo f ? f.GetValue(target) : ((PropertyInfo)m).GetValue(target));
+        }
+
+        // The field, else the property, of that name, of any access, on the type or its bases.
+        static MemberInfo Member(object target, string member)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                FieldInfo f = t.GetField(member, all);
-                if (f != null) return (T)f.GetValue(target);
-                PropertyInfo p = t.GetProperty(member, all);
-                if (p != null) return (T)p.GetValue(target);
-            }
+                if (((MemberInfo)t.GetField(member, all) ?? t.GetProperty(member, all)) is MemberInfo m) return m;
             throw new MissingMemberException(target.GetType().Name, member);
         }
 
