@@ -5,7 +5,7 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 /// <summary>
 /// Shows saved pictures MyPic0..MyPic(n-1) from persistentDataPath, newest first; deleting one
-/// rewrites later files one index down so the numbering stays contiguous.
+/// rewrites the remaining files from index 0 so the numbering stays contiguous.
 /// </summary>
 public class MyImage : MonoBehaviour
 {
@@ -281,9 +281,9 @@ public class MyImage : MonoBehaviour
     void ImageMove()
     {
         //移動要執行的byte檔案以達到移動圖片
-        int it_number = it_MovStartPage - 1;
+        int it_number = 0;
         //移動圖片的方法以寫入的方式進行
-        for (int it_i = it_MovStartPage; it_i < it_ImageNum; it_i++)
+        for (int it_i = 0; it_i < it_ImageNum; it_i++)
         {
             // Pictures already deleted earlier are skipped so they are not written back.
             if (!bl_Deleted[it_i])
@@ -309,8 +309,8 @@ public class MyImage : MonoBehaviour
         {
             bl_Deleted[it_NowPage] = true;//刪掉的位置變成true
             it_DelImageNum = it_NowPage;//刪掉目前的頁數
-            // The file is removed before the shift; the shift then refills this index from the
-            // next surviving picture.
+            // The file is removed before the shift; the shift then rewrites every surviving picture
+            // from index 0, so earlier deletes in this visit are taken into account.
             File.Delete(Application.persistentDataPath + "/MyPic" + it_DelImageNum + ".png");//刪掉圖片
             it_MovStartPage = it_NowPage + 1;//下一張就不再要移動
             it_ImageNumNoDel -= 1;//扣掉一個圖片數量

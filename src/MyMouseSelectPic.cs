@@ -83,10 +83,11 @@ public class MyMouseSelectPic : StandaloneInputModule
         if (pointerEvent.pointerPress != null)
         {
             //點餅後的第一次移動(只用於產生新圖準備拖曳)
-            if (pointerEvent.pointerDrag != null && pointerEvent.pressPosition == pointerEvent.position)
+            if (!bl_CanMoveNewPic && pointerEvent.pointerDrag != null && pointerEvent.pressPosition == pointerEvent.position)
             {
-                // Press position equal to current position marks the first drag step after the
-                // press, so only one copy is spawned per press.
+                // The first step at the press position makes the copy and sets bl_CanMoveNewPic,
+                // which holds until release, so only one copy is spawned per press.
+                bl_CanMoveNewPic = true;
                 SelectPicNum(pointerEvent.pointerDrag, pointerEvent.pointerPress);                              //判斷拖曳ScoreView及圖片的編號                                                                      
                 NowSellectPic = Instantiate(SelectPicButton) as GameObject;                                     //Instantiate新圖                                                                    
                 // it_NowNewPicNum is left unchanged when the button name matches none of Button0
@@ -112,8 +113,8 @@ public class MyMouseSelectPic : StandaloneInputModule
         }
         else
         {
-            // With no pressed object, the copy spawned earlier keeps following the pointer.
-            if (pointerEvent.pointerDrag != null && NowSellectPic != null)
+            // With no pressed object, the copy spawned by this press keeps following the pointer.
+            if (bl_CanMoveNewPic && pointerEvent.pointerDrag != null && NowSellectPic != null)
             {
                 NowSellectPic.GetComponent<RectTransform>().SetParent(Canvas.transform);            //在Screen上有移動時啟用     //新產生圖標設置成Canvas兒子         
                 NowSellectPic.GetComponent<RectTransform>().anchoredPosition = new Vector2(pointerEvent.position.x * ScreenXRate, pointerEvent.position.y * ScreenYRate);          //新產生圖標定位

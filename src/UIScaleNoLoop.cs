@@ -24,7 +24,7 @@ public class UIScaleNoLoop : UIScale
         if (bl_StartScale == true)
         {
             LoopTimeControl();                                                  // 变大变小次数
-            base.Update();
+            if (bl_StartScale) base.Update();
         }
     }
 

@@ -219,6 +219,21 @@ public class FilesNetTests : World
         Assert.Null(Find("BGPanel"));
     }
 
+    // After two deletes in one visit the files hold the pictures not deleted, oldest first.
+    [Fact]
+    public void TwoDeletesInOneVisitKeepTheOtherPicturesInOrder()
+    {
+        Pictures(4);
+        Load("MyImage");
+        Play("wait 0.1", "click ButtonNextPage", "click ButtonNextPage", "click ButtonDelete", "click ButtonUpPage", "click ButtonDelete");
+        Assert.Equal(2, PlayerPrefs.GetInt("ImageNum"));
+        Load("MyImage");
+        Play("wait 0.1");
+        Assert.Equal(13, Shown());
+        Play("click ButtonNextPage");
+        Assert.Equal(10, Shown());
+    }
+
     [Fact]
     public void GateSlidersFallBackWhenAFingerLiftsAndTheOtherButtonsAreOffWhileOpen()
     {

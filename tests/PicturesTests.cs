@@ -111,6 +111,19 @@ public class PicturesTests : World
         Assert.Equal(new Vector2(-135, 0), At(button));
     }
 
+    // A press held still before the drag makes one copy; a later drag on a view's background leaves it where it was dropped.
+    [Fact]
+    public void APressHeldStillMakesOneCopyThatALaterScrollLeaves()
+    {
+        Load("Load3SelectPic");
+        Play("click SelectScoreView1", "press 377 150", "wait 0.1", "move 377 300", "move 500 400", "release");
+        GameObject copy = Assert.Single(Copies());
+        Assert.Equal(new Vector2(500, 400), At(copy));
+        Play("press 60 150", "move 60 250", "move 300 300", "release");
+        Assert.Equal(copy, Assert.Single(Copies()));
+        Assert.Equal(new Vector2(500, 400), At(copy));
+    }
+
     // With bl_Once off the hint comes back after idle time; a touch hides it too.
     [Fact]
     public void HintComesBackAfterIdleUnlessOnce()
