@@ -48,16 +48,16 @@ public class CarTransform : MonoBehaviour
         accel = Mathf.Clamp(accel, -1, 1);
         if (handBrake > 0)
         {
-            ft_Speed = MoveTowards(ft_Speed, 0, ft_BrakeDeceleration * handBrake * Time.deltaTime);
+            ft_Speed = Mathf.MoveTowards(ft_Speed, 0, ft_BrakeDeceleration * handBrake * Time.deltaTime);
         }
         else if (accel != 0)
         {
             float rate = ft_Speed * footBrake < 0 ? ft_BrakeDeceleration : ft_Acceleration;
-            ft_Speed = MoveTowards(ft_Speed, accel * ft_TopSpeed, rate * Time.deltaTime);
+            ft_Speed = Mathf.MoveTowards(ft_Speed, accel * ft_TopSpeed, rate * Time.deltaTime);
         }
         else
         {
-            ft_Speed = MoveTowards(ft_Speed, 0, ft_CoastDeceleration * Time.deltaTime);
+            ft_Speed = Mathf.MoveTowards(ft_Speed, 0, ft_CoastDeceleration * Time.deltaTime);
         }
 
         // The turn follows the distance driven, so a car at rest does not turn and a reversing
@@ -65,14 +65,5 @@ public class CarTransform : MonoBehaviour
         float distance = ft_Speed * Time.deltaTime;
         transform.rotation = Quaternion.AngleAxis(steering * ft_SteerAngle * distance, Vector3.up) * transform.rotation;
         transform.position += transform.forward * distance;
-    }
-
-    static float MoveTowards(float current, float target, float maxDelta)
-    {
-        if (current < target)
-        {
-            return Mathf.Min(current + maxDelta, target);
-        }
-        return Mathf.Max(current - maxDelta, target);
     }
 }

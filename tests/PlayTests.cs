@@ -38,6 +38,9 @@ public class PlayTests : World
         Host.Step();
     }
 
+    // The car's height with its collider resting on the ground.
+    const float OnGround = 0.4f;
+
     static MainPlay Control => Script<MainPlay>("UIControl");
     static int[] Slots => Host.Get<int[]>(Control, "it_RanToolsNum");
     static Sprite Sprite(string set, int tool) => Resources.Load<Sprite>("Texture/UI/MainPlay/" + set + "1/00" + tool);
@@ -119,6 +122,7 @@ public class PlayTests : World
         Assert.Equal(Drive(false), Drive(true), 3);
     }
 
+    // Help lifts the car upright over a second; it comes back down onto the ground and picks up the tool it drives into.
     [Fact]
     public void HelpSetsThePlayerCarUprightAndLiftsItOverASecond()
     {
@@ -127,10 +131,15 @@ public class PlayTests : World
         Play("click ButtonHelp", "wait 0.5");
         Assert.Equal(Vector3.zero, car.transform.eulerAngles);
         Play("wait 0.6");
-        float y = car.transform.position.y;
-        Assert.InRange(y, 5.4f, 5.7f);
-        Play("wait 0.5");
-        Assert.Equal(y, car.transform.position.y);
+        Assert.True(car.transform.position.y > 2);
+        Play("wait 2");
+        Assert.Equal(OnGround, car.transform.position.y, 3);
+        Transform tool = Find("Tool" + Slots[0]).transform;
+        car.transform.position = new Vector3(0, OnGround, tool.position.z - 3);
+        Play("wait 1");
+        Hold(tool.position + new Vector3(0, -0.5f, 4));
+        Play("wait 0.6");
+        Assert.True(Host.Get<bool>(Control, "bl_Playing"));
     }
 
     [Fact]
@@ -139,7 +148,7 @@ public class PlayTests : World
         GameObject car = Course("MainPlay1");
         car.transform.position = Find("NoSeeWall").transform.position;
         Play("wait 0.1", "click ButtonHelp", "wait 1");
-        Assert.Equal(Find("NoSeeWall").transform.position, car.transform.position);
+        Assert.Equal(OnGround, car.transform.position.y, 3);
     }
 
     [Fact]

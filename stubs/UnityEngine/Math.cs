@@ -250,6 +250,8 @@ namespace UnityEngine
         public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float MoveTowards(float current, float target, float maxDelta) =>
+            Abs(target - current) <= maxDelta ? target : current + MathF.Sign(target - current) * maxDelta;
         public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0;
 
         public static float DeltaAngle(float current, float target)

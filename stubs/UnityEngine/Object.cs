@@ -247,21 +247,24 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
-        // The message's method: the most derived declaration of that name, of any access.
-        internal static MethodInfo FindMessage(Type type, string name)
+        // The message's method: the most derived declaration of that name, of any access, taking one parameter
+        // when there is an argument and none when there is not, else the other.
+        internal static MethodInfo FindMessage(Type type, string name, bool hasArg)
         {
-            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
-            for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-            return methods[(type, name)] = found;
+            if (methods.TryGetValue((type, name, hasArg), out MethodInfo found)) return found;
+            var all = new List<MethodInfo>();
+            for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
+                all.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(m => m.Name == name && m.GetParameters().Length <= 1));
+            found = all.FirstOrDefault(m => m.GetParameters().Length == (hasArg ? 1 : 0)) ?? all.FirstOrDefault();
+            return methods[(type, name, hasArg)] = found;
         }
 
         internal bool Message(string name, object arg = null, bool hasArg = false)
         {
-            MethodInfo m = FindMessage(GetType(), name);
+            MethodInfo m = FindMessage(GetType(), name, hasArg);
             if (m == null) return false;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? null : new[] { hasArg ? ConvertArg(arg, ps[0].ParameterType) : null };

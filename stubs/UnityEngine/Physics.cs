@@ -27,7 +27,7 @@ namespace UnityEngine
         public bool isGrounded => Physics.Active().Any(c => c.root != root && Meets(c));
     }
 
-    // No gravity and no collision response: forces change the velocity, drag slows it, it moves the body.
+    // Gravity, forces and drag change the velocity, which moves the body; it rests on what it comes down onto.
     public class Rigidbody : Component
     {
         public float mass = 1, drag;
@@ -81,14 +81,18 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        // Bodies move; then pairs of colliders of different trees that meet, one side with a Rigidbody, get their triggers.
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+        // Bodies fall and move; then pairs of colliders of different trees that meet, one side with a Rigidbody, get their triggers.
         internal static void Simulate()
         {
             float dt = Time.deltaTime;
             foreach (Rigidbody body in Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
             {
-                body.velocity *= 1 / (1 + body.drag * dt);
+                body.velocity = (body.velocity + gravity * dt) * (1 / (1 + body.drag * dt));
+                float fell = body.velocity.y * dt;
                 body.transform.position += body.velocity * dt;
+                if (fell < 0) Land(body, fell);
             }
             var colliders = Active().Select(c => (c, root: c.root, body: c.body != null)).ToList();
             var now = new List<(Collider a, Collider b)>();
@@ -104,6 +108,22 @@ namespace UnityEngine
             foreach (var p in now) Trigger(p, before.Any(q => Same(p, q)) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var p in before)
                 if (!now.Any(q => Same(p, q))) Trigger(p, "OnTriggerExit");
+        }
+
+        // A body whose collider came down through the top of a collider of another tree with no Rigidbody rests on it.
+        static void Land(Rigidbody body, float fell)
+        {
+            List<Collider> all = Active();
+            float raise = 0;
+            foreach (Collider c in all.Where(c => c.body == body))
+                foreach (Collider o in all.Where(o => o.root != c.root && o.body == null))
+                {
+                    float bottom = c.transform.position.y - c.half.y, top = o.transform.position.y + o.half.y;
+                    if (bottom - fell >= top - 1e-4f && bottom < top && c.Meets(o)) raise = Math.Max(raise, top - bottom);
+                }
+            if (raise == 0) return;
+            body.transform.position += new Vector3(0, raise, 0);
+            body.velocity.y = 0;
         }
 
         static bool Same((Collider a, Collider b) p, (Collider a, Collider b) q) =>
