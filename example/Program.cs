@@ -26,10 +26,17 @@ public static class Program
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return;
+        GameObject named = w.Length > 1 ? GameObject.Find(w[1]) : null;
+        if ((w[0] == "click" || w[0] == "send") && named == null)
+        {
+            Console.WriteLine("no active object " + (w.Length > 1 ? w[1] : ""));
+            return;
+        }
         switch (w[0])
         {
             case "click":
-                GameObject.Find(w[1]).GetComponent<Button>().onClick.Invoke();
+                // As a tap: a button that is off does nothing.
+                if (named.GetComponent<Button>() is Button button && button.enabled) button.onClick.Invoke();
                 break;
             case "press": Host.Press(F(w[1]), F(w[2])); break;
             case "move": Host.Move(F(w[1]), F(w[2])); break;
@@ -45,8 +52,8 @@ public static class Program
                 return;
             case "send":
                 object arg = w.Length < 4 ? null : int.TryParse(w[3], out int n) ? n : (object)w[3];
-                if (arg == null) GameObject.Find(w[1]).SendMessage(w[2]);
-                else GameObject.Find(w[1]).SendMessage(w[2], arg);
+                if (arg == null) named.SendMessage(w[2]);
+                else named.SendMessage(w[2], arg);
                 return;
             case "net": Host.InternetReachable = w[1] == "on"; return;
             case "wait": Host.Run(F(w[1])); return;

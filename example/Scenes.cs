@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -52,6 +53,9 @@ public static class Scenes
 
     // A UI root at the screen's bottom left, so its children are placed in screen pixels.
     public static Transform Canvas() => new GameObject("Canvas", typeof(RectTransform)).transform;
+
+    // The event system that turns presses on the scene's buttons into clicks.
+    static void EventSystem() => new GameObject("EventSystem").AddComponent<StandaloneInputModule>();
 
     // A UI rectangle without an Image: a target to move to, or a group.
     public static RectTransform Rect(string name, float x, float y, Transform parent)
@@ -148,6 +152,7 @@ public static class Scenes
     static void Load2SelectPicOrCar()
     {
         Transform canvas = Canvas();
+        EventSystem();
         var menu = new GameObject("SelectPicOrCar");
         SelectPicOrCar select = menu.AddComponent<SelectPicOrCar>();
         Sound(menu);
@@ -216,11 +221,13 @@ public static class Scenes
 
         RectTransform viewButtons = Rect("ViewButtons", 0, 0, canvas);
         select.ButtonRectTransform = viewButtons;
-        Button("SelectScoreView1", 312, 500, select.SelectScoreView1, viewButtons.transform);
-        Button("SelectScoreView2", 512, 500, select.SelectScoreView2, viewButtons.transform);
-        Button("SelectScoreView3", 712, 500, select.SelectScoreView3, viewButtons.transform);
+        // The board's own buttons stay in place.
+        Button("SelectScoreView1", 312, 500, select.SelectScoreView1, viewButtons.transform).tag = "FixedButton";
+        Button("SelectScoreView2", 512, 500, select.SelectScoreView2, viewButtons.transform).tag = "FixedButton";
+        Button("SelectScoreView3", 712, 500, select.SelectScoreView3, viewButtons.transform).tag = "FixedButton";
 
         GameObject back = UI("ButtonBack", 80, 700, 100, 60, canvas);
+        back.tag = "FixedButton";
         Sound(back);
         back.AddComponent<Button>().onClick.AddListener(back.AddComponent<SelectPicLoadUpScene>().LoadUpScene);
 
@@ -228,6 +235,7 @@ public static class Scenes
         GameObject logo = UI("PhotoLogo", 512, 700, 200, 60, canvas);
         logo.SetActive(false);
         GameObject photo = UI("ButtonPhoto", 944, 700, 100, 60, canvas);
+        photo.tag = "FixedButton";
         Sound(photo);
         SelectPicDoPhoto doPhoto = Add<SelectPicDoPhoto>(photo, ("ViewButtons", new[] { viewButtons.gameObject, back }), ("HideButtons", new[] { logo }));
         photo.AddComponent<Button>().onClick.AddListener(doPhoto.DoPhoto);
@@ -236,6 +244,7 @@ public static class Scenes
     static void Load4SelectGround()
     {
         Transform canvas = Canvas();
+        EventSystem();
         var ground = new GameObject("SelectGround");
         SelectGround select = ground.AddComponent<SelectGround>();
         Sound(ground);
@@ -258,6 +267,7 @@ public static class Scenes
     static void MainPlay(int sceneNum)
     {
         Transform canvas = Canvas();
+        EventSystem();
         MainPlay main = PlayUI(sceneNum, canvas);
         Box("Ground", new Vector3(0, -0.5f, 100), new Vector3(40, 1, 240), "Ground");
         Tools(sceneNum);
@@ -458,6 +468,7 @@ public static class Scenes
     static void MyImage()
     {
         Transform canvas = Canvas();
+        EventSystem();
         GameObject panel = UI("BGPanel", 512, 420, 640, 480, canvas);
         var gallery = new GameObject("MyImage");
         MyImage pictures = Add<MyImage>(gallery, ("BGPanelGameObject", panel), ("BGPanel", panel.GetComponent<Image>()));
@@ -473,6 +484,7 @@ public static class Scenes
     static void ParentScene()
     {
         Transform canvas = Canvas();
+        EventSystem();
         ParentScene page = Add<ParentScene>(new GameObject("ParentScene"), ("AudioClipButton", Clip()));
         GameObject gate = UI("ParentGate", 512, 400, 600, 300, canvas);
         var onFull = new UnityEvent();
