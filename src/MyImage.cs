@@ -76,8 +76,6 @@ public class MyImage : MonoBehaviour
 
     private int it_NowPage;//目前所在的圖片
 
-    private int it_MovStartPage;//要開始移動的位置
-
     private byte[][] byte_MoveImage;//移動圖像時讀取的陣列
 
     private bool[] bl_Deleted;//陣列儲存被刪除的圖片
@@ -312,7 +310,6 @@ public class MyImage : MonoBehaviour
             // The file is removed before the shift; the shift then rewrites every surviving picture
             // from index 0, so earlier deletes in this visit are taken into account.
             File.Delete(Application.persistentDataPath + "/MyPic" + it_DelImageNum + ".png");//刪掉圖片
-            it_MovStartPage = it_NowPage + 1;//下一張就不再要移動
             it_ImageNumNoDel -= 1;//扣掉一個圖片數量
             // Saved count is updated immediately so the next launch loads only the remaining
             // files.
