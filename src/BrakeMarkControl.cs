@@ -21,7 +21,7 @@ public class BrakeMarkControl : MonoBehaviour {
         }
         this.GetComponent<Renderer>().material.color = Color255(255,255,255,ft_Time);
 
-        if (this.GetComponent<Renderer>().material.color.a<DestoryTime * 0.2f)
+        if (this.GetComponent<Renderer>().material.color.a<0.2f)
         {
             Destroy(this.gameObject);
         }

@@ -29,7 +29,8 @@ public class CameraSideFollow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 			
-		Follow ();
+		if (Target != null)
+			Follow ();
 		
 	
 	}

@@ -426,6 +426,14 @@ public class CarUserTransform : MonoBehaviour
             CarPosition.y = transform.position.z;
             CarForward.x = transform.forward.x;
             CarForward.y = transform.forward.z;
+            // With the handbrake on, the car first gets a Move call with zero input, so it is
+            // applied even when the ray finds no ground.
+            if (ft_HandBrake > 0)
+            {
+                ft_CarH = 0;
+                ft_CarV = 0;
+                CarTra.Move(ft_CarH, ft_CarV, ft_CarV, ft_HandBrake);
+            }
 
             // 產生射線
             Ray ray = MainCamera.ScreenPointToRay(Input.mousePosition);

@@ -149,10 +149,10 @@ public class ClickCarControl : MonoBehaviour {
     void CarAddForce()
     {
         // Force per frame is scaled by frame time: 1,000,000 power at 60 fps gives about 16,667
-        // before air drag is subtracted.
+        // along the car's forward, and the air drag pulls against the car's motion.
         if (Input.touchCount > 0 || Input.GetMouseButton(0))
         {
-            CarRigidbody.AddForce(transform.forward * (this.ft_CarPower - this.ft_AirDrag) * Time.deltaTime);
+            CarRigidbody.AddForce((transform.forward * this.ft_CarPower - CarRigidbody.velocity.normalized * this.ft_AirDrag) * Time.deltaTime);
         }
         else
         {
@@ -244,10 +244,9 @@ public class ClickCarControl : MonoBehaviour {
             }
             else
             {
-                // The range test uses ft_AngleLR from the previous call; CarForwardControl
-                // refreshes it only afterwards.
-                int ft_AngleErrer = WheelCanRotateRange(CarRotateWheel[WheelNum].transform.localEulerAngles.y, ft_AngleLR);
+                // ft_AngleLR is refreshed before the range test, so the test sees this frame's angle.
                 CarForwardControl(CarBeginRotateForwardXZ, CarDirectionXZ, ft_Angle);
+                int ft_AngleErrer = WheelCanRotateRange(CarRotateWheel[WheelNum].transform.localEulerAngles.y, ft_AngleLR);
                 // The wheel angle is set, not added: within range it equals ft_AngleLR, otherwise
                 // it is held at ±45°.
                 if (ft_AngleErrer == it_OK)
@@ -341,15 +340,16 @@ public class ClickCarControl : MonoBehaviour {
     //須控制檢測輪胎可轉到的角度
     static int WheelCanRotateRange(float AngleNow, float AngleToRotate)
     {
-        // localEulerAngles reports 0 to 360, so 315 becomes -45 before the ±45 test.
+        // localEulerAngles reports 0 to 360, so 315 becomes -45; the wheel's present angle is not
+        // part of the test below.
         if (AngleNow > 180)
         {
             AngleNow -= 360;
         }
 
-        // Example: a wheel at -40 asked for +10 tests -30, which is in range; asked for -10 it
-        // tests -50, which is left over.
-        float ft_AngleToTest = AngleNow + AngleToRotate * ft_AngleOver;
+        // The wheel is set to the asked angle, not turned by it, so the asked angle alone is
+        // tested: +30 is in range, -50 is left over.
+        float ft_AngleToTest = AngleToRotate * ft_AngleOver;
         if (Mathf.Abs(ft_AngleToTest) <= 45)
         {
             //最後須將 it_OK 值回傳，且放在區域變量導致每次幀數以後而重複宣告值且累積計算轉向角度，導致輪胎方向爆衝。

@@ -102,7 +102,7 @@ public class PointMoveCar : PointMove {
     protected void RotateDirectionWheelMeshes()
     {
         //mesh 與 collider分開旋轉會舒服些
-        for (int i = 0; i < WheelMeshs.Length; i++)
+        for (int i = 0; i < DirectionWheels.Length; i++)
         {
             ChangeWheelRotation(i, TargetAngleLOrR);
         }

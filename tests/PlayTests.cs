@@ -78,6 +78,20 @@ public class PlayTests : World
         Vector3 rest = car.transform.position;
         Play("wait 0.5");
         Assert.Equal(rest, car.transform.position);
+        // Released with the pointer off the ground, the car brakes there, and the pointer coming
+        // back over the ground with the button up does not move it again.
+        car.transform.position = new Vector3(15, OnGround, 0);
+        car.transform.rotation = Quaternion.identity;
+        Play("wait 1");
+        Hold(new Vector3(15, 0, 8));
+        Play("wait 1");
+        Host.Move(1023, 384);
+        Play("release", "wait 1");
+        Vector3 braked = car.transform.position;
+        Vector3 ground = Camera.main.WorldToScreenPoint(braked + new Vector3(0, 0, 3));
+        Host.Move(ground.x, ground.y);
+        Play("wait 1");
+        Assert.Equal(braked, car.transform.position);
         Play("send Car0(Clone) CarHelp");
         Assert.Equal(Vector3.zero, car.transform.eulerAngles);
         Assert.Equal(rest.y + 2, car.transform.position.y, 3);
@@ -251,15 +265,26 @@ public class PlayTests : World
     {
         GameObject car = Course("MainPlay2");
         Rigidbody body = car.GetComponent<Rigidbody>();
-        Hold(new Vector3(3, 0, 8));
+        Transform wheel = Find("Wheel0").transform;
+        Hold(new Vector3(4, 0, 8));
         Play("wait 0.3");
-        Assert.InRange(Find("Wheel0").transform.localEulerAngles.y, 5, 45.01f);
+        // The target is about 28 degrees to the right, inside the 45-degree lock.
+        Assert.InRange(wheel.localEulerAngles.y, 25, 35);
         Assert.True(body.velocity.z > 3 && body.drag == 0);
         Play("release", "wait 0.2");
         Assert.Equal(1, body.drag);
         Assert.True(Count("BrakeMark(Clone)") > 0);
-        Play("click ButtonBackForce", "wait 0.1");
-        Assert.True(body.velocity.z < 0);
+        Play("click ButtonBackForce", "click ButtonBackForce");
+        Assert.True(body.velocity.z < -15);
+        // Held input brings the car out of a fast reverse: the air drag works against the motion.
+        Hold(car.transform.position + new Vector3(0, 0, 8));
+        Play("wait 1");
+        Assert.True(body.velocity.z > 0);
+        Assert.Equal(0, wheel.localEulerAngles.y);
+        // A target that jumps to the side turns the centred wheels no further than the lock.
+        Hold(car.transform.position + new Vector3(6, 0, -1));
+        Play("wait 0.04");
+        Assert.Equal(45, wheel.localEulerAngles.y, 1);
         Play("key Escape");
         Assert.True(Host.Quitted);
     }
