@@ -146,8 +146,11 @@ public class MyImage : MonoBehaviour
                 }
 
                 // Bytes are cached at load time because ImageMove later rewrites files from this
-                // cache after the originals are deleted or overwritten.
-                byte_MoveImage[it_NowNum] = File.ReadAllBytes(Application.persistentDataPath + "/MyPic" + it_NowNum + ".png");//照常儲存移動圖像所需的bytes
+                // cache after the originals are deleted or overwritten. A missing file caches none.
+                if (File.Exists(Application.persistentDataPath + "/MyPic" + it_NowNum + ".png"))
+                {
+                    byte_MoveImage[it_NowNum] = File.ReadAllBytes(Application.persistentDataPath + "/MyPic" + it_NowNum + ".png");//照常儲存移動圖像所需的bytes
+                }
                 bl_Deleted[it_NowNum] = false;//設定判斷刪除的布林值為false
             }
         }
@@ -286,7 +289,15 @@ public class MyImage : MonoBehaviour
             // Pictures already deleted earlier are skipped so they are not written back.
             if (!bl_Deleted[it_i])
             {
-                File.WriteAllBytes(Application.persistentDataPath + "/MyPic" + it_number + ".png", byte_MoveImage[it_i]);
+                // A picture whose file was missing at load stays missing at its new index.
+                if (byte_MoveImage[it_i] != null)
+                {
+                    File.WriteAllBytes(Application.persistentDataPath + "/MyPic" + it_number + ".png", byte_MoveImage[it_i]);
+                }
+                else
+                {
+                    File.Delete(Application.persistentDataPath + "/MyPic" + it_number + ".png");
+                }
                 it_number++;
             }
         }
@@ -316,8 +327,8 @@ public class MyImage : MonoBehaviour
             PlayerPrefs.SetInt("ImageNum", it_ImageNumNoDel);//更改圖片的數量
             ImageMove();//移動圖片
             it_DelImageNum = 0;//刪掉的位置要歸0
-            // Unloads the texture shown on this page; ChangeImage then finds it null and hides the
-            // panel.
+            // Unloads and clears the texture shown on this page; ChangeImage then finds it null and
+            // hides the panel.
             DeleteArr(it_NowPage, ImageTexture);//刪掉載入的圖片
             Debug.Log("it_NowPage = " + it_NowPage);
             ChangeImage();
@@ -381,8 +392,10 @@ public class MyImage : MonoBehaviour
     /// <param name="arr"></param> <--- 陣列
     static void DeleteArr(int num, Texture2D[] arr)
     {
-        // The slot keeps its reference; the array length is unchanged.
+        // The slot is emptied so the deleted picture is not shown again; the array length is
+        // unchanged.
         Resources.UnloadAsset(arr[num]);
+        arr[num] = null;
 
         Debug.Log("new2 tex2d = " + arr.Length);
     }

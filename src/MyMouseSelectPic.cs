@@ -35,11 +35,11 @@ public class MyMouseSelectPic : StandaloneInputModule
 
     /// <summary>
     /// Ratios convert screen pixels into a 1024x768 reference space; at 2048x1536 both are 0.5, so
-    /// pointer (1000,600) maps to (500,300). Computed once at construction, so a later resolution
-    /// change is not picked up.
+    /// pointer (1000,600) maps to (500,300). Computed once in Awake, so a later resolution change
+    /// is not picked up.
     /// </summary>
-    private float ScreenXRate = 1024f / Screen.width;
-    private float ScreenYRate = 768f / Screen.height;
+    private float ScreenXRate;
+    private float ScreenYRate;
 
     /// <summary>
     /// One sprite array per scroll view, indexed by it_StartNum; each entry is filled from a
@@ -49,6 +49,8 @@ public class MyMouseSelectPic : StandaloneInputModule
     protected override void Awake()
     {
         base.Awake();
+        ScreenXRate = 1024f / Screen.width;
+        ScreenYRate = 768f / Screen.height;
 
         // The path already ends in a slash, so the load path contains a double slash before the
         // index.
@@ -135,9 +137,8 @@ public class MyMouseSelectPic : StandaloneInputModule
         }
 
 
-        // Scrolling is turned back on for every drag step except the frame of a fresh left press,
-        // so the lock only holds briefly.
-        if (!Input.GetMouseButtonDown(0))
+        // Scrolling is turned back on once the left button is up, so the lock holds until release.
+        if (!Input.GetMouseButton(0))
         {
             //還原原先定位 有動到Drag(關掉後要重開啟)
             EnableDrag(true);

@@ -234,6 +234,22 @@ public class FilesNetTests : World
         Assert.Equal(10, Shown());
     }
 
+    // A counted picture whose file is gone shows the bundled 8-pixel default and stays missing at
+    // its new place after another picture is deleted.
+    [Fact]
+    public void AMissingPictureShowsTheDefaultAndKeepsItsPlaceThroughADelete()
+    {
+        Pictures(3);
+        byte[] second = File.ReadAllBytes(Saved(1));
+        File.Delete(Saved(2));
+        Load("MyImage");
+        Play("wait 0.1");
+        Assert.Equal(8, Shown());
+        Play("click ButtonNextPage", "click ButtonNextPage", "click ButtonDelete");
+        Assert.Equal(second, File.ReadAllBytes(Saved(0)));
+        Assert.False(File.Exists(Saved(1)));
+    }
+
     [Fact]
     public void GateSlidersFallBackWhenAFingerLiftsAndTheOtherButtonsAreOffWhileOpen()
     {
