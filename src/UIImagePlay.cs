@@ -64,9 +64,13 @@ public class UIImagePlay : MonoBehaviour {
 	//设置当前播放的是哪组帧
 	public void SetNowPlayNum(int toplay) {
 		Debug.Log (toplay);
-		// Out-of-range group numbers are ignored; negative values are not checked.
-		if (toplay < FirstCartoon.Length)
+		// Out-of-range group numbers are ignored; negative values are not checked. The end frame
+		// follows the new group, which may hold fewer frames.
+		if (toplay < FirstCartoon.Length) {
 			it_NowPlayNum = toplay;
+			it_EndLoopNum = FirstCartoon [it_NowPlayNum].Length - 1;
+			it_NowFrameNum = Mathf.Min (it_NowFrameNum, it_EndLoopNum);
+		}
 	}
 	public int GetNowPlayNum() {
 		return it_NowPlayNum;

@@ -43,7 +43,7 @@ public class UIMoveImage : UIMove {
 	void ColorTime()
 	{
 		// 间隔时间
-		if(ft_ColorTime <= 1 && bl_Move) ft_ColorTime += Time.deltaTime;
+		if(ft_ColorTime <= 1 && bl_Move) ft_ColorTime = Mathf.Min(ft_ColorTime + Time.deltaTime, 1);
 	}
 
 	// 颜色变化

@@ -161,6 +161,7 @@ public class UIMoveTransform : MonoBehaviour {
 		UIFrom.anchoredPosition = UIResetPosition; 
 		UIFrom.rotation = UIResetRotation; 
 		UIFrom.sizeDelta = UIResetSize;  
+		UIFrom.localScale = UIResetLocalScale;
 	}
 
 

@@ -13,6 +13,7 @@ public class UIScaleNoLoop : UIScale
     private bool bl_ToBigChange;                                                // 是否变大
     private bool bl_ToSmallChange;                                              // 是否变小
     [SerializeField] protected int it_LoopTime = 2;                             // 次数
+    private int it_LoopLeft;                                                    // 本次剩余次数
     
    
 
@@ -32,7 +33,7 @@ public class UIScaleNoLoop : UIScale
     // 次数
     protected void LoopTimeControl()
     {
-        if(it_LoopTime > 0)
+        if(it_LoopLeft > 0)
         {
             if (bl_ToBig) bl_ToBigChange = true;
             else
@@ -43,7 +44,7 @@ public class UIScaleNoLoop : UIScale
 
             if (bl_ToBigChange == true && bl_ToSmallChange == true)
             {
-                it_LoopTime--;
+                it_LoopLeft--;
                 bl_ToBigChange = false;
                 bl_ToSmallChange = false;
             }
@@ -62,6 +63,7 @@ public class UIScaleNoLoop : UIScale
     // 开始变化
     public void StartScale()
     {
+        it_LoopLeft = it_LoopTime;
         bl_StartScale = true;
     }
 
@@ -69,6 +71,7 @@ public class UIScaleNoLoop : UIScale
     public void StartScale(int LoopTime)
     {
         it_LoopTime = LoopTime;
+        it_LoopLeft = LoopTime;
         bl_StartScale = true;
     }
 

@@ -177,6 +177,11 @@ public class PlayTests : World
         for (int i = 0; i < 100; i++, Host.Step()) pulsed |= Script<RectTransform>("UITarget2").sizeDelta.x != 80;
         Assert.True(pulsed);
         Assert.Equal(new Vector2(80, 80), Script<RectTransform>("UITarget2").sizeDelta);
+        // Started again, the slot pulses its configured number of times again.
+        Script<UIScaleNoLoop>("UITarget2").StartScale();
+        pulsed = false;
+        for (int i = 0; i < 100; i++, Host.Step()) pulsed |= Script<RectTransform>("UITarget2").sizeDelta.x != 80;
+        Assert.True(pulsed);
         Assert.Null(Find("UIGo"));
         Assert.Null(Find("UIGoTarget0"));
         for (int i = 0; i < 3; i++) Assert.Same(Sprite("ToFind", Slots[i]), Script<Image>("UITarget" + i).sprite);
