@@ -65,7 +65,7 @@ public class ToParentControl : MonoBehaviour
                 str_AppInfo = wwwApp.text.Split(';');
                 if (str_AppInfo[0] != null)
                 {
-                    it_LoadNum = int.Parse(str_AppInfo[0]);
+                    int.TryParse(str_AppInfo[0], out it_LoadNum);
                 }
                 else
                 {

@@ -59,7 +59,8 @@ public class UILoadWWW : MonoBehaviour
                 str_AppInfo = wwwApp.text.Split(';');
                 if (str_AppInfo[0] != null)
                 {
-                    it_LoadNum = Mathf.Clamp(int.Parse(str_AppInfo[0]), 0, str_AppInfo.Length - 1);
+                    int.TryParse(str_AppInfo[0], out it_LoadNum);
+                    it_LoadNum = Mathf.Clamp(it_LoadNum, 0, str_AppInfo.Length - 1);
                 }
                 else
                 {
@@ -102,9 +103,12 @@ public class UILoadWWW : MonoBehaviour
                         }
                     }
 
-                    if (it_RealSpriteNum > 0 && wwwImages[it_RealSpriteNum - 1].isDone && SpriteLoads[0] != null)
+                    if (it_RealSpriteNum > 0 && wwwImages[it_RealSpriteNum - 1].isDone)
                     {
-                        ButtonImage.sprite = SpriteLoads[0];
+                        if (SpriteLoads[0] != null)
+                        {
+                            ButtonImage.sprite = SpriteLoads[0];
+                        }
                         bl_ChangeSprite = true;
                     }
                 }
@@ -173,7 +177,7 @@ public class UILoadWWW : MonoBehaviour
 
     private void ChangeSprite()
     {
-        if (it_NowSprite < it_RealSpriteNum - 1)
+        if (it_NowSprite < SpriteLoads.Length - 1)
         {
             it_NowSprite++;
         }
