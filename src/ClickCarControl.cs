@@ -246,7 +246,7 @@ public class ClickCarControl : MonoBehaviour {
             {
                 // ft_AngleLR is refreshed before the range test, so the test sees this frame's angle.
                 CarForwardControl(CarBeginRotateForwardXZ, CarDirectionXZ, ft_Angle);
-                int ft_AngleErrer = WheelCanRotateRange(CarRotateWheel[WheelNum].transform.localEulerAngles.y, ft_AngleLR);
+                int ft_AngleErrer = WheelCanRotateRange(ft_AngleLR);
                 // The wheel angle is set, not added: within range it equals ft_AngleLR, otherwise
                 // it is held at ±45°.
                 if (ft_AngleErrer == it_OK)
@@ -338,15 +338,8 @@ public class ClickCarControl : MonoBehaviour {
     }
 
     //須控制檢測輪胎可轉到的角度
-    static int WheelCanRotateRange(float AngleNow, float AngleToRotate)
+    static int WheelCanRotateRange(float AngleToRotate)
     {
-        // localEulerAngles reports 0 to 360, so 315 becomes -45; the wheel's present angle is not
-        // part of the test below.
-        if (AngleNow > 180)
-        {
-            AngleNow -= 360;
-        }
-
         // The wheel is set to the asked angle, not turned by it, so the asked angle alone is
         // tested: +30 is in range, -50 is left over.
         float ft_AngleToTest = AngleToRotate * ft_AngleOver;
