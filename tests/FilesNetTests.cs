@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J21 to J27: photos, the paint helpers, the gallery, the parent gate and page, and the app server's banners.
+// Photos, the paint helpers, the gallery, the parent gate and page, and the app server's banners.
 public class FilesNetTests : World
 {
     const string Fingers = "touch 300 300 500 300";

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1, J2, J4, J5 and J28: the menus, the loading screen and the title screen's UI parts.
+// The menus, the loading screen and the title screen's UI parts.
 public class MenuTests : World
 {
     static List<string> Frames(Image image, int count)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J3, J19 and J20: the car choice, the idle hints and the picture board, played through the input modules.
+// The car choice, the idle hints and the picture board, played through the input modules.
 public class PicturesTests : World
 {
     // The car's turn about y over the lines played, in -180..180 degrees.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J6 to J18 and J29: playing a course (TeachPlay, MainPlay1, MainPlay2), and the rules they rest on.
+// Playing a course (TeachPlay, MainPlay1, MainPlay2), and the rules they rest on.
 public class PlayTests : World
 {
     // Loads the course with that car chosen and runs its first frame; returns the Player car.
