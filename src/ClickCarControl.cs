@@ -246,19 +246,19 @@ public class ClickCarControl : MonoBehaviour {
             {
                 // ft_AngleLR is refreshed before the range test, so the test sees this frame's angle.
                 CarForwardControl(CarBeginRotateForwardXZ, CarDirectionXZ, ft_Angle);
-                int ft_AngleErrer = WheelCanRotateRange(ft_AngleLR);
+                int it_AngleError = WheelCanRotateRange(ft_AngleLR);
                 // The wheel angle is set, not added: within range it equals ft_AngleLR, otherwise
                 // it is held at ±45°.
-                if (ft_AngleErrer == it_OK)
+                if (it_AngleError == it_OK)
                 {
                     //ft_AngleLR = CarBeginRotateForwardXZ 轉到 CarForwardControl 取得轉向角度最遠距離。
                     CarRotateWheel[WheelNum].transform.localEulerAngles = new Vector3(0, ft_AngleLR * ft_AngleOver, 0);
                 }
-                else if (ft_AngleErrer == it_ErrorLeftOver)
+                else if (it_AngleError == it_ErrorLeftOver)
                 {
                     CarRotateWheel[WheelNum].transform.localEulerAngles = WheelLeftMax;
                 }
-                else if (ft_AngleErrer == it_ErrorRightOver)
+                else if (it_AngleError == it_ErrorRightOver)
                 {
                     CarRotateWheel[WheelNum].transform.localEulerAngles = WheelRightMax;
                 }
@@ -282,22 +282,22 @@ public class ClickCarControl : MonoBehaviour {
             {
                 if (To.x > 0)
                 {
-                    ft_AngleLR = Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
                 else
                 {
-                    ft_AngleLR = -Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = -Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
             }
             else
             {
                 if (To.x > From.x)
                 {
-                    ft_AngleLR = Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
                 else
                 {
-                    ft_AngleLR = -Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = -Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
             }
         }
@@ -307,22 +307,22 @@ public class ClickCarControl : MonoBehaviour {
             {
                 if (To.x > 0)
                 {
-                    ft_AngleLR = -Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = -Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
                 else
                 {
-                    ft_AngleLR = Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
             }
             else
             {
                 if (To.x > From.x)
                 {
-                    ft_AngleLR = -Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = -Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
                 else
                 {
-                    ft_AngleLR = Vector2.Angle(To, new Vector2(base.transform.forward.x, base.transform.forward.z));
+                    ft_AngleLR = Vector2.Angle(To, new Vector2(transform.forward.x, transform.forward.z));
                 }
             }
         }
@@ -360,7 +360,7 @@ public class ClickCarControl : MonoBehaviour {
 
     void BrakeMarkControl()
     {
-        if (BrakeMark != (null))
+        if (BrakeMark != null)
         {
             for (int WheelNum = 0; WheelNum < CarRotateWheel.Length; WheelNum++)
             {
@@ -373,15 +373,15 @@ public class ClickCarControl : MonoBehaviour {
 
                         // 0.9 of the radius below the hub, a tenth of a radius above the wheel's
                         // lowest point.
-                        Vector3 ft_GroundPosition = new Vector3(CarRotateWheel[WheelNum].transform.position.x,
-                                                                CarRotateWheel[WheelNum].transform.position.y - CarRotateWheel[WheelNum].radius * 0.9f,
-                                                                CarRotateWheel[WheelNum].transform.position.z);
+                        Vector3 GroundPosition = new Vector3(CarRotateWheel[WheelNum].transform.position.x,
+                                                             CarRotateWheel[WheelNum].transform.position.y - CarRotateWheel[WheelNum].radius * 0.9f,
+                                                             CarRotateWheel[WheelNum].transform.position.z);
                         // Marks on each wheel are at least 0.2 apart, which bounds how many
                         // objects one skid creates.
-                        if (Vector3.Distance(ft_GroundPosition, BrakeMarkLastPos[WheelNum]) > 0.2)
+                        if (Vector3.Distance(GroundPosition, BrakeMarkLastPos[WheelNum]) > 0.2)
                         {
-                            Instantiate(BrakeMark, ft_GroundPosition, CarRotateWheel[WheelNum].transform.rotation);
-                            BrakeMarkLastPos[WheelNum] = ft_GroundPosition;
+                            Instantiate(BrakeMark, GroundPosition, CarRotateWheel[WheelNum].transform.rotation);
+                            BrakeMarkLastPos[WheelNum] = GroundPosition;
                         }
                     }
                     else
@@ -437,6 +437,6 @@ public class ClickCarControl : MonoBehaviour {
     void UIAddBackForce(GameObject Button)
     {
         //給跑車一個 1000000 的力往後退
-        this.CarRigidbody.AddForce(-base.transform.forward * 1000000);
+        this.CarRigidbody.AddForce(-transform.forward * 1000000);
     }
 }
