@@ -263,7 +263,7 @@ public class CarUserTeachTransform : MonoBehaviour
         }
         else
         {
-            ft_HandBrake = 1;
+            ft_HandBrake = ft_HandBrakeRatate;
             ft_CarVTime = 0;
         }
     }
@@ -292,7 +292,7 @@ public class CarUserTeachTransform : MonoBehaviour
             {
                 // Releasing input applies the handbrake and zeroes the speed timer at once, with
                 // no deceleration.
-                ft_HandBrake = 1;
+                ft_HandBrake = ft_HandBrakeRatate;
                 ft_CarVTime = 0;
             }
         }
@@ -314,7 +314,7 @@ public class CarUserTeachTransform : MonoBehaviour
             }
             else
             {
-                ft_HandBrake = 1;
+                ft_HandBrake = ft_HandBrakeRatate;
                 ft_CarVTime = 0;
             }
         }
@@ -333,9 +333,7 @@ public class CarUserTeachTransform : MonoBehaviour
 
             if (Input.touchCount > 0)
             {
-                Ray ray_screenPosToWorldRay = new Ray();
-
-                ray_screenPosToWorldRay = MainCamera.ScreenPointToRay(Input.GetTouch(0).position);
+                Ray ray_screenPosToWorldRay = MainCamera.ScreenPointToRay(Input.GetTouch(0).position);
 
                 RaycastHit[] raycastHits = Physics.RaycastAll(ray_screenPosToWorldRay);
 
@@ -356,10 +354,10 @@ public class CarUserTeachTransform : MonoBehaviour
                         // leaves it zero.
                         CarTarget.Normalize();
 
-                        float ft_radianInCar = Vector2.Angle(CarForward, CarTarget);
+                        float ft_AngleInCar = Vector2.Angle(CarForward, CarTarget);
                         // Vector2.Angle is unsigned in [0, 180], so this accepts targets within
                         // 120° either side of the car's facing. Only then is the car driven.
-                        if (Mathf.Abs(ft_radianInCar) <= 120.0f)
+                        if (Mathf.Abs(ft_AngleInCar) <= 120.0f)
                         {
                             bl_CarFrontOrBack = true;
                             ft_CarV = CalculateV(ft_CarVTime);
@@ -395,8 +393,8 @@ public class CarUserTeachTransform : MonoBehaviour
 
                     CarTarget.Normalize();
 
-                    float ft_radianInCar = Vector2.Angle(CarForward, CarTarget);
-                    if (Mathf.Abs(ft_radianInCar) <= 120.0f)
+                    float ft_AngleInCar = Vector2.Angle(CarForward, CarTarget);
+                    if (Mathf.Abs(ft_AngleInCar) <= 120.0f)
                     {
                         bl_CarFrontOrBack = true;
                         ft_CarV = CalculateV(ft_CarVTime);

@@ -231,7 +231,7 @@ public class CarUserTransform : MonoBehaviour
             {
                 ft_CarHButtonVTime = 0;
             }
-            ft_HandBrake = 1;
+            ft_HandBrake = ft_HandBrakeRatate;
         }
     }
     /// <summary>
@@ -291,7 +291,7 @@ public class CarUserTransform : MonoBehaviour
         }
         else
         {
-            ft_HandBrake = 1;
+            ft_HandBrake = ft_HandBrakeRatate;
             ft_CarVTime = 0;
         }
     }
@@ -326,7 +326,7 @@ public class CarUserTransform : MonoBehaviour
             }
             else
             {
-                ft_HandBrake = 1;
+                ft_HandBrake = ft_HandBrakeRatate;
                 ft_CarVTime = 0;
             }
         }
@@ -353,7 +353,7 @@ public class CarUserTransform : MonoBehaviour
             }
             else
             {
-                ft_HandBrake = 1;
+                ft_HandBrake = ft_HandBrakeRatate;
                 ft_CarVTime = 0;
             }
         }
@@ -381,17 +381,17 @@ public class CarUserTransform : MonoBehaviour
                         // 目標向量
                         CarTarget = v2_ClickPoint - CarPosition;
                         CarTarget = CarTarget.normalized;
-                        float ft_Angle6 = Vector2.Angle(CarForward, CarTarget);
+                        float ft_Angle = Vector2.Angle(CarForward, CarTarget);
                         // Vector2.Angle is unsigned (0 to 180), so the side has to come from
                         // PointLOrR. Past 120 degrees the target counts as behind, and the car
                         // reverses instead of turning around.
-                        if (Mathf.Abs(ft_Angle6) <= 120)
+                        if (Mathf.Abs(ft_Angle) <= 120)
                         {
                             // PointLOrR gives the side (+1, -1, or 0 when dead ahead or behind)
                             // and the sine gives the amount. Example: forward (0,1) and target
                             // offset (1,1) give cross -1, so the side is 1, the angle is 45 and
                             // steer is 0.707. Steer is full at 90 and fades toward 0 and 180.
-                            ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle6 * Mathf.Deg2Rad);
+                            ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle * Mathf.Deg2Rad);
                             // This flag is read by CarVTimeControl on the next physics step,
                             // because FixedUpdate runs CarVTimeControl before this method. A
                             // direction change therefore takes effect one step late.
@@ -401,7 +401,7 @@ public class CarUserTransform : MonoBehaviour
                         }
                         else
                         {
-                            ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle6 * Mathf.Deg2Rad);
+                            ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle * Mathf.Deg2Rad);
                             bl_CarFrontOrBack = false;
                             ft_CarV = CalculateV(ft_CarVTime);
                             CarTra.Move(ft_CarH, ft_CarV, ft_CarV, ft_HandBrake);
@@ -447,17 +447,17 @@ public class CarUserTransform : MonoBehaviour
                     // 目標向量
                     CarTarget = v2_ClickPoint - CarPosition;
                     CarTarget = CarTarget.normalized;
-                    float ft_Angle6 = Vector2.Angle(CarForward, CarTarget);
-                    if (Mathf.Abs(ft_Angle6) <= 120)
+                    float ft_Angle = Vector2.Angle(CarForward, CarTarget);
+                    if (Mathf.Abs(ft_Angle) <= 120)
                     {
-                        ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle6 * Mathf.Deg2Rad);
+                        ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle * Mathf.Deg2Rad);
                         bl_CarFrontOrBack = true;
                         ft_CarV = CalculateV(ft_CarVTime);
                         CarTra.Move(ft_CarH, ft_CarV, ft_CarV, ft_HandBrake);
                     }
                     else
                     {
-                        ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle6 * Mathf.Deg2Rad);
+                        ft_CarH = PointLOrR(CarPosition, CarPosition + CarForward, v2_ClickPoint) * Mathf.Sin(ft_Angle * Mathf.Deg2Rad);
                         bl_CarFrontOrBack = false;
                         ft_CarV = CalculateV(ft_CarVTime);
                         CarTra.Move(ft_CarH, ft_CarV, ft_CarV, ft_HandBrake);
