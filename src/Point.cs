@@ -77,8 +77,8 @@ public class Point : MonoBehaviour
     public static float RayAngleRelative(Camera MainCamera, string ClickGroundTag, Transform RelativePos)
     {
         // Works on the XZ plane; all height is dropped.
-        Vector2 temppos = new Vector2(RelativePos.position.x, RelativePos.position.z);
-        Vector2 tempao = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
+        Vector2 position = new Vector2(RelativePos.position.x, RelativePos.position.z);
+        Vector2 forward = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
         RaycastHit[] hits;
 
         if (Input.touchCount > 0)
@@ -102,12 +102,12 @@ public class Point : MonoBehaviour
 
             if (hit.transform.CompareTag(ClickGroundTag))
             {
-                Vector2 temppoh = new Vector2(hit.point.x, hit.point.z);
-                Vector2 temptao = temppoh - temppos;
-                temptao.Normalize();
+                Vector2 hitPoint = new Vector2(hit.point.x, hit.point.z);
+                Vector2 toHit = hitPoint - position;
+                toHit.Normalize();
 
                 // Unsigned angle from 0 to 180; it does not show which side the point is on.
-                return Vector2.Angle(tempao, temptao);
+                return Vector2.Angle(forward, toHit);
             }
         }
 
@@ -125,8 +125,8 @@ public class Point : MonoBehaviour
     {
         // Target stays zero when nothing is hit.
         Target = Vector2.zero;
-        Vector2 temppos = new Vector2(RelativePos.position.x, RelativePos.position.z);
-        Vector2 tempao = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
+        Vector2 position = new Vector2(RelativePos.position.x, RelativePos.position.z);
+        Vector2 forward = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
         RaycastHit[] hits;
 
         if (Input.touchCount > 0)
@@ -148,12 +148,12 @@ public class Point : MonoBehaviour
 
             if (hit.transform.CompareTag(ClickGroundTag))
             {
-                Vector2 temppoh = new Vector2(hit.point.x, hit.point.z);
+                Vector2 hitPoint = new Vector2(hit.point.x, hit.point.z);
                 // A unit direction from the object to the hit point, not the point itself.
-                Target = temppoh - temppos;
+                Target = hitPoint - position;
                 Target.Normalize();
 
-                return Vector2.Angle(tempao, Target);
+                return Vector2.Angle(forward, Target);
             }
         }
 
@@ -171,8 +171,8 @@ public class Point : MonoBehaviour
     {
         // Result goes from -1 to 1: the side sign times the sine of the angle; for example 30° to
         // the right gives 0.5.
-        Vector2 temppos = new Vector2(RelativePos.position.x, RelativePos.position.z);
-        Vector2 tempao = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
+        Vector2 position = new Vector2(RelativePos.position.x, RelativePos.position.z);
+        Vector2 forward = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
         RaycastHit[] hits;
 
         if (Input.touchCount > 0)
@@ -194,15 +194,15 @@ public class Point : MonoBehaviour
 
             if (hit.transform.CompareTag(ClickGroundTag))
             {
-                Vector2 temppoh = new Vector2(hit.point.x, hit.point.z);
-                Vector2 temptao = temppoh - temppos;
-                temptao.Normalize();
+                Vector2 hitPoint = new Vector2(hit.point.x, hit.point.z);
+                Vector2 toHit = hitPoint - position;
+                toHit.Normalize();
 
-                float temp = Vector2.Angle(tempao, temptao);
+                float angle = Vector2.Angle(forward, toHit);
 
                 // The sine is the same for θ and 180-θ, so a point straight behind gives close to
                 // 0 and almost no turn.
-                return PointLOrR(temppos, temppos + tempao, temppoh) * Mathf.Sin(temp * Mathf.Deg2Rad);
+                return PointLOrR(position, position + forward, hitPoint) * Mathf.Sin(angle * Mathf.Deg2Rad);
             }
         }
 
@@ -219,8 +219,8 @@ public class Point : MonoBehaviour
     public static float RayTurnFactorRelative(Camera MainCamera, string ClickGroundTag, Transform RelativePos, out Vector2 Target)
     {
         Target = Vector2.zero;
-        Vector2 temppos = new Vector2(RelativePos.position.x, RelativePos.position.z);
-        Vector2 tempao = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
+        Vector2 position = new Vector2(RelativePos.position.x, RelativePos.position.z);
+        Vector2 forward = new Vector2(RelativePos.forward.x, RelativePos.forward.z);
         RaycastHit[] hits;
 
         if (Input.touchCount > 0)
@@ -242,15 +242,15 @@ public class Point : MonoBehaviour
 
             if (hit.transform.CompareTag(ClickGroundTag))
             {
-                Vector2 temppoh = new Vector2(hit.point.x, hit.point.z);
-                Target = temppoh - temppos;
+                Vector2 hitPoint = new Vector2(hit.point.x, hit.point.z);
+                Target = hitPoint - position;
                 Target.Normalize();
 
-                float temp = Vector2.Angle(tempao, Target);
+                float angle = Vector2.Angle(forward, Target);
 
                 // Uses the hit point itself, not the normalized Target, for the side test; this
                 // gives the same side.
-                return PointLOrR(temppos, temppos + tempao, temppoh) * Mathf.Sin(temp * Mathf.Deg2Rad);
+                return PointLOrR(position, position + forward, hitPoint) * Mathf.Sin(angle * Mathf.Deg2Rad);
             }
         }
 
