@@ -126,7 +126,7 @@ public class MainPlay : MonoBehaviour
         it_RandomSelect = Random.Range(0, it_ToolSelectMax);
         // "000" pads the picture number, so folder 1, picture 7 loads
         // "Texture/UI/Loading3SelectPic/UIPic/1/007".
-        ToolGetOK = (Sprite)Resources.Load<Sprite>(str_PicFileSrc + "/" + it_RandomStart + "/" + it_RandomSelect.ToString("000"));
+        ToolGetOK = Resources.Load<Sprite>(str_PicFileSrc + "/" + it_RandomStart + "/" + it_RandomSelect.ToString("000"));
         ToolImageOK.sprite = ToolGetOK;
 
 

@@ -91,7 +91,7 @@ public class MyMouseSelectPic : StandaloneInputModule
                 // which holds until release, so only one copy is spawned per press.
                 bl_CanMoveNewPic = true;
                 SelectPicNum(pointerEvent.pointerDrag, pointerEvent.pointerPress);                              //判斷拖曳ScoreView及圖片的編號                                                                      
-                NowSellectPic = Instantiate(SelectPicButton) as GameObject;                                     //Instantiate新圖                                                                    
+                NowSellectPic = Instantiate(SelectPicButton);                                                   //Instantiate新圖                                                                    
                 // it_NowNewPicNum is left unchanged when the button name matches none of Button0
                 // to Button9, so the previous picture is reused; an index past the folder's sprite
                 // count throws.

@@ -20,11 +20,11 @@ public class NewThing : MonoBehaviour
         // car index.
         if (it_UserSelect < CanSelectPlayers.Length)
         {
-            NowPlayer = Instantiate(CanSelectPlayers[it_UserSelect], NewPlayerPosition[it_UserSelect], NewPlayerQuaternion) as GameObject;
+            NowPlayer = Instantiate(CanSelectPlayers[it_UserSelect], NewPlayerPosition[it_UserSelect], NewPlayerQuaternion);
         }
         else
         {
-            NowPlayer = Instantiate(CanSelectPlayers[0], NewPlayerPosition[0], NewPlayerQuaternion) as GameObject;
+            NowPlayer = Instantiate(CanSelectPlayers[0], NewPlayerPosition[0], NewPlayerQuaternion);
         }
         if (bl_CameraTarget)
         {

@@ -45,7 +45,7 @@ public class SelectCar : MonoBehaviour
     {
         //第一個車子
         if (SelectCars.Length > 0)
-            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation) as GameObject;
+            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation);
         // Saves car 0 right away, so the next scene reads a valid choice even if the player never
         // confirms.
         SaveSelectCar();
@@ -65,7 +65,7 @@ public class SelectCar : MonoBehaviour
         // No range check here; an out-of-range CarNum throws after the number has been updated.
         NowCarNum = CarNum;
         Destroy(GameObjectNowCar);
-        GameObjectNowCar = Instantiate(SelectCars[CarNum], NewCarPos.position, NewCarPos.rotation) as GameObject;
+        GameObjectNowCar = Instantiate(SelectCars[CarNum], NewCarPos.position, NewCarPos.rotation);
     }
 
     //產生下個車子
@@ -76,7 +76,7 @@ public class SelectCar : MonoBehaviour
             ButtonAudioSource[0].Play();        //聲音
             NowCarNum++;
             Destroy(GameObjectNowCar);
-            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation) as GameObject;
+            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation);
         }
     }
 
@@ -88,7 +88,7 @@ public class SelectCar : MonoBehaviour
             ButtonAudioSource[0].Play();        //聲音
             NowCarNum--;
             Destroy(GameObjectNowCar);
-            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation) as GameObject;
+            GameObjectNowCar = Instantiate(SelectCars[NowCarNum], NewCarPos.position, NewCarPos.rotation);
         }
     }
 
