@@ -32,7 +32,6 @@ public class NewThing : MonoBehaviour
             GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraNoRotateFollow>().SetTarget(NowPlayer.transform);
 
         }
-        return;
     }
 
     void Start()

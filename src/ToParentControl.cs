@@ -83,8 +83,7 @@ public class ToParentControl : MonoBehaviour
                 str_HttpApply = new string[str_AppInfo.Length - 1];
                 for (int i = 0; i < str_HttpApply.Length; i++)
                 {
-                    str_HttpApply[i] = str_AppInfo[i + 1];
-                    str_HttpApply[i] = str_To + str_HttpApply[i];
+                    str_HttpApply[i] = str_To + str_AppInfo[i + 1];
                 }
             }
         }
