@@ -1,12 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Guarantees the AudioSource that Awake fetches for the brake sound.
-/// </summary>
-[RequireComponent(typeof(AudioSource))]
-/// <summary>
 /// 使輪子與車子符合現實上的方嚮運動
 /// </summary>
+// Guarantees the AudioSource that Awake fetches for the brake sound.
+[RequireComponent(typeof(AudioSource))]
 public class PointMoveCar : PointMove {
 
     [SerializeField]
@@ -91,7 +89,7 @@ public class PointMoveCar : PointMove {
                 {
                     BrakeAudio.Play();
                 }
-                Instantiate(BrakeMark, (WheelMeshs[i].HitGroundPosition), gameObject.transform.rotation);
+                Instantiate(BrakeMark, WheelMeshs[i].HitGroundPosition, gameObject.transform.rotation);
                 WheelBrakePos[i] = WheelMeshs[i].HitGroundPosition;
             }
         }

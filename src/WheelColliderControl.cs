@@ -1,9 +1,9 @@
 using UnityEngine;
 
-[RequireComponent(typeof(Collider))]
 /// <summary>
 /// 檢查輪胎是否碰觸到指定的物件
 /// </summary>
+[RequireComponent(typeof(Collider))]
 public class WheelColliderControl : MonoBehaviour {
 
     [SerializeField]
