@@ -68,10 +68,10 @@ public class CameraClickScreen : MonoBehaviour {
 				
 				// RaycastAll results are unordered, so with several "Ground" hits the stored point
 				// is whichever comes last in the array.
-				foreach (RaycastHit i in hits) {
+				foreach (RaycastHit hit in hits) {
 			
-						if (i.transform.CompareTag(str_ClickGroundTag)) {
-				ClickWorldPosXZ = new Vector2(i.point .x,i.point .z);
+						if (hit.transform.CompareTag(str_ClickGroundTag)) {
+				ClickWorldPosXZ = new Vector2(hit.point .x,hit.point .z);
 					}	
 				}
 	}
