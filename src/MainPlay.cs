@@ -259,11 +259,11 @@ public class MainPlay : MonoBehaviour
         while (i < RanTools.Length)
         {
             // Values run from StartNum to AllNum - 1, and any repeat is drawn again.
-            int temp = Random.Range(StartNum, AllNum);
+            int it_RanNum = Random.Range(StartNum, AllNum);
             bool bl_HasMore = false;
             for (int j = 0; j < i; j++)
             {
-                if (RanTools[j].Equals(temp))
+                if (RanTools[j].Equals(it_RanNum))
                 {
                     bl_HasMore = true;
                 }
@@ -274,7 +274,7 @@ public class MainPlay : MonoBehaviour
 
             if (!bl_HasMore)
             {
-                RanTools[i] = temp;
+                RanTools[i] = it_RanNum;
                 i++;
             }
         }
